@@ -47,7 +47,8 @@ public class FightScene : MonoBehaviour
     void Start()
     {
         InitializeAndCreateFirstWave();
-        CreateEnemies(respawnSpawn);
+        CreateEnemies(startSpawn);
+        InvokeRepeating("Spawn", spawnTime, spawnTime);
     }
 
     public void InitializeAndCreateFirstWave()

@@ -91,7 +91,7 @@ public class GameStateManager : MonoBehaviour
 
     public void PauseGame()
     {
-        if (gameIsPaused)
+        if (!gameIsPaused)
         {
             Time.timeScale = 0f;
             playerCockpit.SetActive(false);

@@ -269,7 +269,7 @@ public class SpawnManager : MonoBehaviour
                             }
                         }
 
-                        int Sort = Random.Range(0, possibleIDs.Length - 1);
+                        int Sort = Random.Range(0, possibleIDs.Length);
 
                         for (int z = 0; z < possibleIDs.Length; z++)
                         {
