@@ -63,8 +63,6 @@ namespace UnityEngine
             foreach (Type other in types) if (other != t) AddComponent(other);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeInHierarchy
         {
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -326,9 +324,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public AudioClip lastOneShot;
-        public bool isPlaying;
 
-        public void Play() { isPlaying = true; }
+        public void Play() { }
 
         public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
     }
