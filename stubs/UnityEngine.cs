@@ -164,7 +164,7 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
 
-        public void StartCoroutine(IEnumerator routine) { Host.StartCoroutine(this, routine); }
+        public void StartCoroutine(IEnumerator routine) { Host.StartCoroutine(routine); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
