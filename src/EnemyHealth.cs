@@ -88,10 +88,12 @@ public class EnemyHealth : MonoBehaviour
             }
             else if (healthPercent <= 50f && healthPercent >= 25f)
             {
+                fireDamage.SetActive(true);
                 fireSize.startSize = fireSizeMedium;
             }
             else if (healthPercent <= 25f)
             {
+                fireDamage.SetActive(true);
                 fireSize.startSize = fireSizeLarge;
             }
         }
@@ -132,7 +134,8 @@ public class EnemyHealth : MonoBehaviour
             //Multiply this by the particles size so we get a nice overkill style explosion
             sizeChange.startSize = sizeChange.startSize * particleSize;
 
-            expText.text = "+ " + scoreValue.ToString();
+            if(expText != null)
+                expText.text = "+ " + scoreValue.ToString();
         }
         else
         {

@@ -93,12 +93,9 @@ public class SpawnManager : MonoBehaviour
             //The wave just finished, so we've moved onto the next one
             currentWave++;
         }
-        else
+        if (maxEnemyAmount < 20)
         {
-            if (maxEnemyAmount < 20)
-            {
-                maxEnemyAmount++;
-            }
+            maxEnemyAmount++;
         }
         //Reset the amount spawned, Return to zero
         spawnedAmount = 0;
@@ -273,7 +270,7 @@ public class SpawnManager : MonoBehaviour
 
                         for (int z = 0; z < possibleIDs.Length; z++)
                         {
-                            int spawnID = possibleIDs[Sort];
+                            int spawnID = possibleIDs[(Sort + z) % possibleIDs.Length];
 
                             spawnPositions[spawnID].position.gameObject.GetComponent<SpawnPoint>().SpawnCheck();
                             if (spawnPositions[spawnID].position.gameObject.GetComponent<SpawnPoint>().canSpawn)

@@ -134,6 +134,16 @@ public class GameTests
         GameObject prefab = SpawnManager.Instance.enemyTypes.Select(t => t.enemyPrefab).Single(p => p.name + "(Clone)" == killed.name);
         Assert.Same(killed.transform, PoolManager.Pools["MainPool"].Spawn(prefab, Vector3.zero, Quaternion.identity));
         Assert.Equal(killed.enemyHealth, killed.currentHealth);
+
+        //An explosion spawned at the target that has no score text
+        EnemyHealth atTarget = Enemies().First(e => e.gameObject.activeSelf);
+        GameObject bare = new GameObject("BareExplosion", typeof(ParticleSystem));
+        bare.SetActive(false);
+        atTarget.explosion = bare.transform;
+        atTarget.spawnExplosionAtTarget = true;
+        atTarget.expTarget = atTarget.transform;
+        atTarget.TakeDamage(10000);
+        Assert.Equal(2, GameController.Instance.killCount);
     }
 
     [Fact]
