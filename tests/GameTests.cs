@@ -136,7 +136,7 @@ public class GameTests
         Assert.Equal(killed.enemyHealth, killed.currentHealth);
 
         //An explosion spawned at the target that has no score text
-        EnemyHealth atTarget = Enemies().First(e => e.gameObject.activeSelf);
+        EnemyHealth atTarget = Enemies()[0];
         GameObject bare = new GameObject("BareExplosion", typeof(ParticleSystem));
         bare.SetActive(false);
         atTarget.explosion = bare.transform;
