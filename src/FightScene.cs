@@ -81,7 +81,7 @@ public class FightScene : MonoBehaviour
             enemies.Add(ship);
 
 
-            MenuEnemy enemy = ship.GetComponent(typeof(MenuEnemy)) as MenuEnemy;
+            MenuEnemy enemy = ship.GetComponent<MenuEnemy>();
             enemy.Initialize();
             currentEnemies += 1;
         }

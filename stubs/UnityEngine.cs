@@ -149,8 +149,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
     }
 
