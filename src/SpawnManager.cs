@@ -261,16 +261,15 @@ public class SpawnManager : MonoBehaviour
                             possibleIDs = new int[preferedCount];
                             for (int j = 0; j < preferedCount; j++)
                             {
-                                int prefered = enemyTypes[enemyTypesID].preferedSpawnPoints[j];
-                                possibleIDs[j] = prefered;
+                                possibleIDs[j] = enemyTypes[enemyTypesID].preferedSpawnPoints[j];
                             }
                         }
 
-                        int Sort = Random.Range(0, possibleIDs.Length);
+                        int firstTry = Random.Range(0, possibleIDs.Length);
 
                         for (int z = 0; z < possibleIDs.Length; z++)
                         {
-                            int spawnID = possibleIDs[(Sort + z) % possibleIDs.Length];
+                            int spawnID = possibleIDs[(firstTry + z) % possibleIDs.Length];
 
                             spawnPositions[spawnID].position.gameObject.GetComponent<SpawnPoint>().SpawnCheck();
                             if (spawnPositions[spawnID].position.gameObject.GetComponent<SpawnPoint>().canSpawn)
