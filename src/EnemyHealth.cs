@@ -115,7 +115,7 @@ public class EnemyHealth : MonoBehaviour
 
         if (dropsPickups && Random.Range(0, 100) <= dropRate)
         {
-            PathologicalGames.PoolManager.Pools["Pickups"].Spawn(pickUps[Random.Range(0, pickUps.Length)], transform.position, Quaternion.Euler(0,0,0));
+            PathologicalGames.PoolManager.Pools["Pickups"].Spawn(pickUps[Random.Range(0, pickUps.Length)], transform.position, Quaternion.identity);
         }
 
         //Check if we want to spawn the explosion on the target
