@@ -50,7 +50,7 @@ public class GameStateManager : MonoBehaviour
     #region Methods
     public void Awake()
     {
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         instance = this;
         gameoverCanvas.SetActive(false);

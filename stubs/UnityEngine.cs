@@ -307,6 +307,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     //No animation runs here: the states are asked for and nothing more
     public class Animator : Behaviour
     {
