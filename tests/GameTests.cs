@@ -34,7 +34,7 @@ public class GameTests
     }
     #endregion
 
-    #region Jobs
+    #region Gameplay
     [Fact]
     public void MenuFlightSpawnsShipsAndHidesTheFader()
     {
